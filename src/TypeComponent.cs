@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TypeComponent : MonoBehaviour
+{
+    
+    void Start()
+    {
+        
+    }
+
+    
+    void Update()
+    {
+        
+    }
+}
