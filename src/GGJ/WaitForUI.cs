@@ -6,11 +6,13 @@
 using System;
 using Febucci.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace GGJ
 {
     public abstract class WaitForBlackScreen : CustomYieldInstruction
     {
+        readonly Image image = UIManager.inst.BlackScreen;
         readonly float from, to, duration, start = Time.time;
         readonly bool active;
 
@@ -19,15 +21,14 @@ namespace GGJ
             this.to = to;
             this.duration = duration;
             this.active = active;
-            UIManager.inst.BlackScreen.gameObject.SetActive(true);
-            from = UIManager.inst.BlackScreen.color.a;
+            image.gameObject.SetActive(true);
+            from = image.color.a;
         }
 
         public override bool keepWaiting
         {
             get
             {
-                var image = UIManager.inst.BlackScreen;
                 var t = duration > 0 ? Mathf.Clamp01((Time.time - start) / duration) : 1;
                 image.color = new Color(image.color.r, image.color.g, image.color.b, Mathf.Lerp(from, to, t));
                 if (t < 1) return true;
