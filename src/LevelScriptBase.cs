@@ -23,6 +23,11 @@ public class LevelScriptBase : SerializedMonoBehaviour
         StartCoroutine(MainScript());
     }
 
+    private void OnDestroy()
+    {
+        Input?.Disable();
+    }
+
     public void OnLevelVictory()
     {
         if (victory || gameover)

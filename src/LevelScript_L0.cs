@@ -97,12 +97,12 @@ public class LevelScript_L0 : LevelScriptBase
             if (Input.Main.Move.ReadValue<Vector2>().x > 0.1f)
             {
                 moveCnt++;
-                TutorialMoveLeft.color = new Color(1, 1, 1, 1f);
+                TutorialMoveRight.color = new Color(1, 1, 1, 1f);
             }
             else if (Input.Main.Move.ReadValue<Vector2>().x < -0.1f)
             {
                 moveCnt++;
-                TutorialMoveRight.color = new Color(1, 1, 1, 1f);
+                TutorialMoveLeft.color = new Color(1, 1, 1, 1f);
             }
         };
         Input.Main.Move.canceled += _ =>

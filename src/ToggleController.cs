@@ -54,6 +54,9 @@ public class ToggleController : SerializedMonoBehaviour, IPointerClickHandler
     public delegate void OnClickDelegate();
 
     public event OnClickDelegate OnClick;
+
+    // The toggles reached by the state change in progress, so that bound toggles change once each
+    static HashSet<ToggleController> changing;
     #endregion
     
     void Start()
@@ -97,7 +100,9 @@ public class ToggleController : SerializedMonoBehaviour, IPointerClickHandler
         foreach(var action in actions)
             action.Invoke();
         
-        var visited = new HashSet<ToggleController>() { this };
+        var outer = changing;
+        var visited = changing = outer ?? new HashSet<ToggleController>();
+        visited.Add(this);
         
         foreach (var t in StateBindToggles)
         {
@@ -113,6 +118,7 @@ public class ToggleController : SerializedMonoBehaviour, IPointerClickHandler
         {
             t.SetState(!currentState,visited);
         }
+        changing = outer;
     }
 
     public void FlipState(HashSet<ToggleController> visited){

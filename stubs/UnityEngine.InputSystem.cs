@@ -30,7 +30,7 @@ namespace UnityEngine.InputSystem
         }
 
         readonly List<(string part, string key)> bindings = new List<(string, string)>();
-        bool enabled;
+        public bool enabled { get; private set; }
         Vector2 value;
         public event Action<CallbackContext> performed, canceled;
 

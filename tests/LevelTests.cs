@@ -46,8 +46,11 @@ public class LevelTests
     [Fact]
     public void KeysRestartGoToTheNextLevelAndSpeedUpWhileHeld()
     {
-        Level("L03", "tap r 1; wait 0.1");
+        Level("L03", "wait 0.1");
+        var left = LevelManager.inst;
+        Run("tap r 1; wait 0.1");
         Assert.Equal(2, Count("[scene] L03"));
+        Assert.False(left.Input.Main.Restart.enabled);
         Run("tap n 1; wait 0.1");
         Assert.Equal("L04", Scene);
         Run("press leftShift");
@@ -81,7 +84,7 @@ public class LevelTests
         level.OnLevelGameOver();
         level.OnLevelVictory();
         Run("press d");
-        Assert.Equal(0.5f, level.TutorialMoveLeft.color.a);
+        Assert.Equal(0.5f, level.TutorialMoveRight.color.a);
         Run("release d; wait 5");
         Assert.True(Said("Game Over"));
         Assert.False(Said("L01 LevelVictoryText"));
@@ -93,20 +96,24 @@ public class LevelTests
     {
         Level("L03");
         Engine.Scenes["Elsewhere"] = Engine.Scenes["L03"];
-        Level("Elsewhere", "tap n 1; wait 0.1");
+        Level("Elsewhere", "wait 0.1; tap n 1; wait 0.1");
         Assert.Equal("L0", Scene);
     }
 
     [Fact]
     public void ASingletonKeepsItsFirstInstanceUntilThatIsDestroyed()
     {
-        Level("L03");
+        Level("L03", "wait 4");
         var first = UIManager.inst;
         var copy = new GameObject("Copy");
         copy.AddComponent<UIManager>();
+        copy.AddComponent<AudioManager>();
         Run("wait 0.1");
         Assert.True(copy == null);
         Assert.Same(first, UIManager.inst);
+        AudioManager.StopLevelBGM();
+        Run("wait 1.1");
+        Assert.Equal(1, Count("[sound] stop levelBGM"));
         Level("L03");
         Assert.NotSame(first, UIManager.inst);
         Assert.True(UIManager.IsInitialized);

@@ -59,6 +59,13 @@ public class ToggleTests
         Run("wait 0.1; click A");
         Assert.Equal(new[] { true, true, false }, t.Select(x => x.toggle.isOn));
         Assert.Equal(1, Count("[sound] toggleOnSE"));
+
+        var pair = "CD".Select(n => Game.MakeToggle(n.ToString(), Game.Config(n.ToString()), false, true)).ToArray();
+        Run("wait 0.1");
+        pair[0].StateBindToggles.Add(pair[1]);
+        pair[1].StateBindToggles.Add(pair[0]);
+        Run("click C");
+        Assert.Equal(new[] { true, true }, pair.Select(x => x.toggle.isOn));
     }
 
     [Fact]

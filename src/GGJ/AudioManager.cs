@@ -22,6 +22,7 @@ namespace GGJ
         protected override void Awake()
         {
             base.Awake();
+            if (inst != this) return;
 
             bgmAudioSource = gameObject.AddComponent<AudioSource>();
             bgmAudioSource.loop = true;

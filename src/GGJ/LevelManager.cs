@@ -29,6 +29,12 @@ namespace GGJ
             
         }
 
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            Input?.Disable();
+        }
+
         public void NextLevel()
         {
             // FindIndex gives -1 when the active scene is not listed. With AllLevel [A, B, C], a
