@@ -16,8 +16,8 @@ namespace Febucci.UI.Actions
     {
         public override IEnumerator DoAction(ActionMarker action, TypewriterCore typewriter, TypingInfo typingInfo)
         {
-            float strenghth = 1f;
-            float time = 3f;
+            float duration = 1f;
+            float strength = 3f;
 
             // The first parameter reaches DOShakePosition as the duration and the second as the
             // strength. For example, parameters 0.5 and 2 shake for 0.5 seconds at strength 2.
@@ -25,15 +25,15 @@ namespace Febucci.UI.Actions
             if (action.parameters.Length > 0)
             {
                 //Duration
-                FormatUtils.TryGetFloat(action.parameters[0], 1f, out strenghth);
+                FormatUtils.TryGetFloat(action.parameters[0], 1f, out duration);
                 //Strength
                 if (action.parameters.Length > 1)
                 {
-                    FormatUtils.TryGetFloat(action.parameters[1], 3f, out time);
+                    FormatUtils.TryGetFloat(action.parameters[1], 3f, out strength);
                 }
             }
 
-            Camera.main.DOShakePosition(strenghth, time);
+            Camera.main.DOShakePosition(duration, strength);
 
             // The coroutine ends at once, so the typewriter does not wait for the shake to finish.
             yield break;
