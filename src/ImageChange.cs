@@ -11,10 +11,10 @@ public class ImageChange : MonoBehaviour
     {
         id = 0;
         image = GetComponent<Image>();
-        InvokeRepeating(nameof(YourMethod), 0.0f, 0.2f);
+        InvokeRepeating(nameof(NextSprite), 0.0f, 0.2f);
     }
 
-    void YourMethod()
+    void NextSprite()
     {
         id++;
         if (id >= sprites.Length)

@@ -10,10 +10,10 @@ public class SpriteChange : MonoBehaviour
     void Start()
     {
         spriteRenderer = GetComponent<SpriteRenderer>();
-        InvokeRepeating(nameof(YourMethod), 0.0f, 0.2f);
+        InvokeRepeating(nameof(NextSprite), 0.0f, 0.2f);
     }
 
-    void YourMethod()
+    void NextSprite()
     {
         id++;
         if (id >= sprites.Length)
