@@ -35,14 +35,14 @@ namespace GGJ
         {
             bgmAudioSource.clip = inst.levelBGM;
             bgmAudioSource.Play();
-            DOTweenModuleAudio.DOFade(bgmAudioSource, 1.0f, 0.5f);
+            bgmAudioSource.DOFade(1.0f, 0.5f);
         }
 
         public static void StopLevelBGM()
         {
             if (bgmAudioSource.isPlaying)
             {
-                DOTweenModuleAudio.DOFade(bgmAudioSource, 0, 1.0f).OnComplete(() => { bgmAudioSource.Stop(); });
+                bgmAudioSource.DOFade(0, 1.0f).OnComplete(() => { bgmAudioSource.Stop(); });
             }
         }
 
